@@ -31,7 +31,7 @@ namespace TankMath {
         string ctfFilePath = assembly.Location;
         // Keeps only the directory of the loaded assembly. For example, C:\libs\TankMath.dll
         // becomes C:\libs.
-        int lastDelimiter = ctfFilePath.LastIndexOf(@"\");
+        int lastDelimiter = ctfFilePath.LastIndexOf(Path.DirectorySeparatorChar);
         ctfFilePath = ctfFilePath.Remove(lastDelimiter, (ctfFilePath.Length - lastDelimiter));
         string ctfFileName = @"TankMath.ctf";
         Stream embeddedCtfStream = null;
