@@ -35,8 +35,7 @@ namespace TankMath {
         ctfFilePath = ctfFilePath.Remove(lastDelimiter, (ctfFilePath.Length - lastDelimiter));
         string ctfFileName = @"TankMath.ctf";
         Stream embeddedCtfStream = null;
-        String[] resourceStrings = assembly.GetManifestResourceNames();
-        foreach (String name in resourceStrings) {
+        foreach (String name in assembly.GetManifestResourceNames()) {
           // Resource names carry a namespace prefix, so the match is by substring. The first name
           // containing TankMath.ctf wins. If none matches, the stream stays null.
           if (name.Contains(ctfFileName)) {
